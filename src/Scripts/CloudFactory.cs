@@ -26,9 +26,9 @@ public class CloudFactory : MonoBehaviour {
 				direction = -1;
 			}
 
-			float propablity = Random.Range(0f, 7f);
+			float randomHeight = Random.Range(0f, 7f);
 
-			GameObject cloud = Instantiate (clouds [randomValue], new Vector3 (transform.position.x + 10 * direction, transform.position.y + propablity, transform.position.z), Quaternion.identity) as GameObject;
+			GameObject cloud = Instantiate (clouds [randomValue], new Vector3 (transform.position.x + 10 * direction, transform.position.y + randomHeight, transform.position.z), Quaternion.identity) as GameObject;
 			cloud.GetComponent<Cloud> ().SetDirection (direction);
 			cloud.transform.parent = transform;
 		}

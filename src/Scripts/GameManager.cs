@@ -171,17 +171,17 @@ public class GameManager : MonoBehaviour {
 		float passwordWidth = childWidth * password.Length;
 		
 		float leftMargin = parentWidth - passwordWidth;
-		float drawMarign = leftMargin / 2;
+		float drawMargin = leftMargin / 2;
 
 		for(int i = 0; i<password.Length; i++) {
 
-			GameObject passwordElementObject = Instantiate(passwordElement , new Vector3(drawMarign,0,0), Quaternion.identity) as GameObject;
+			GameObject passwordElementObject = Instantiate(passwordElement , new Vector3(drawMargin,0,0), Quaternion.identity) as GameObject;
 			passwordElementObject.transform.SetParent(passwordRef.transform , false );
 			PasswordElement passwordClass = passwordElementObject.GetComponent<PasswordElement>();
 			passwordClass.RealLetter = password.ToCharArray()[i].ToString();
 			passwordElements[i] = passwordClass;
 
-			drawMarign += childWidth;
+			drawMargin += childWidth;
 		}
 
 		Text emptyText = gameObject.AddComponent<Text>();
@@ -202,10 +202,10 @@ public class GameManager : MonoBehaviour {
 	void preparePasswords() {
 		TextAsset txtAsset = (TextAsset)Resources.Load ("categories_" + language);
 
-		GenertatePasswordsCategory (txtAsset.text);
+		GeneratePasswordsCategory (txtAsset.text);
 	}
 
-	void GenertatePasswordsCategory(string jsonString) {
+	void GeneratePasswordsCategory(string jsonString) {
 		JsonData jsonData = JsonMapper.ToObject (jsonString);
 		
 		int categoriesCount = jsonData ["allWords"].Count;

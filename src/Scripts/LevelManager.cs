@@ -13,7 +13,7 @@ public class LevelManager : MonoBehaviour {
 	
 	GameObject PL_Button;
 	GameObject EN_Button;
-	Text PlayButton;
+	Text PlayButtonText;
 	
 	public string APP_VERSION = "Version 1.0";
 	string language = "EN";
@@ -24,7 +24,7 @@ public class LevelManager : MonoBehaviour {
 		if(Application.loadedLevelName.Equals(MAIN_MENU_LEVEL_NAME)) {
 			PL_Button = GameObject.Find("PL");
 			EN_Button = GameObject.Find("EN");
-			PlayButton = GameObject.Find("PlayButton").transform.FindChild("Text").GetComponent<Text>();
+			PlayButtonText = GameObject.Find("PlayButton").transform.FindChild("Text").GetComponent<Text>();
 			SetAppVersion();
 			
 			if(PlayerPrefs.HasKey("language")) {
@@ -70,8 +70,8 @@ public class LevelManager : MonoBehaviour {
 		PlayerPrefs.SetString ("language", lang);
 		language = lang;
 		
-		Color32 disabledButtofColor = Color.white;
-		disabledButtofColor.a = 100;
+		Color32 disabledButtonColor = Color.white;
+		disabledButtonColor.a = 100;
 		Color white = Color.white;
 		white.a = 255;
 		
@@ -84,17 +84,17 @@ public class LevelManager : MonoBehaviour {
 		if (lang.Equals ("PL")) {
 			PL_Img.color = white;
 			PL_Text.color = white;
-			EN_Img.color = disabledButtofColor;
-			EN_Text.color = disabledButtofColor; 
+			EN_Img.color = disabledButtonColor;
+			EN_Text.color = disabledButtonColor; 
 			
-			PlayButton.text = "GRAJ";
+			PlayButtonText.text = "GRAJ";
 		} else {
 			EN_Img.color = white;
 			EN_Text.color = white;
-			PL_Img.color = disabledButtofColor;
-			PL_Text.color = disabledButtofColor; 			
+			PL_Img.color = disabledButtonColor;
+			PL_Text.color = disabledButtonColor; 			
 
-			PlayButton.text = "PLAY";
+			PlayButtonText.text = "PLAY";
 		}
 	}
 }
