@@ -60,9 +60,9 @@ public class GameManager : MonoBehaviour {
 
 		language = PlayerPrefs.GetString ("language");
 		preparePasswords ();
-		categoryText = GameObject.Find("Category Text").gameObject.GetComponent<Text> ();
+		categoryText = GameObject.Find("Category Text").GetComponent<Text> ();
 		
-		categoryWinLostText = GameObject.Find("WinLostText").gameObject.GetComponent<Text> ();
+		categoryWinLostText = GameObject.Find("WinLostText").GetComponent<Text> ();
 
 		if (language.Equals ("PL")) {
 			categoryText.text = PlayerPrefs.GetString("category_PL",Category.ZWIERZĘTA.ToString());
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour {
 			GameObject passwordElementObject = Instantiate(passwordElement , new Vector3(drawMargin,0,0), Quaternion.identity) as GameObject;
 			passwordElementObject.transform.SetParent(passwordRef.transform , false );
 			PasswordElement passwordClass = passwordElementObject.GetComponent<PasswordElement>();
-			passwordClass.RealLetter = password.ToCharArray()[i].ToString();
+			passwordClass.RealLetter = password[i].ToString();
 			passwordElements[i] = passwordClass;
 
 			drawMargin += childWidth;
@@ -193,10 +193,7 @@ public class GameManager : MonoBehaviour {
 	string GetNewPassword() {
 		
 		string[] passwords = categories [categoryText.text].ToArray ();
-		string output = passwords.GetValue (Random.Range (0, passwords.Length)).ToString ();
-
-		
-		return output;
+		return passwords [Random.Range (0, passwords.Length)];
 	}
 	
 	void preparePasswords() {
